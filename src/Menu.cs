@@ -86,7 +86,7 @@ public class Menu : MonoBehaviour
 		public virtual IEnumerator PlayFade()
 		{			
 			BeginFade(1);
-			yield return new WaitForSeconds(fadeSpeed);
+			yield return new WaitForSeconds(1 / fadeSpeed);
 			Application.LoadLevel("Level");
 		}
 

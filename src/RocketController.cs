@@ -475,7 +475,7 @@ public class RocketController : MonoBehaviour
 	{
 		SoundScript.clipNum = 3;
 		SoundScript.play = true;
-		// BeginFade(1) covers the screen; the reload waits fadeSpeed seconds for it.
+		// BeginFade(1) covers the screen; the reload waits the 1 / fadeSpeed seconds that takes.
 		BeginFade(1);
 		StartCoroutine_Auto(RestartLevelFade());
 	}
@@ -483,7 +483,7 @@ public class RocketController : MonoBehaviour
 
 	public virtual IEnumerator RestartLevelFade()
 	{
-		yield return new WaitForSeconds(fadeSpeed);
+		yield return new WaitForSeconds(1 / fadeSpeed);
 		Application.LoadLevel(Application.loadedLevel);
 
 	}
@@ -491,7 +491,7 @@ public class RocketController : MonoBehaviour
 	public virtual IEnumerator MainMenuLevelFade()
 	{
 		BeginFade(1);
-		yield return new WaitForSeconds(fadeSpeed);
+		yield return new WaitForSeconds(1 / fadeSpeed);
 		Application.LoadLevel("Main");
 	}
 

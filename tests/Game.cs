@@ -46,7 +46,7 @@ public abstract class Game : IDisposable
 		Wait(0.5f);
 		Click("Sound");
 		Click("Play");
-		Wait(0.6f);
+		Wait(2.1f);
 		Heard();
 	}
 

@@ -52,7 +52,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void Play_clicks_fades_out_and_loads_the_level_after_fadeSpeed()
+	public void Play_clicks_fades_out_and_loads_the_level_once_the_screen_is_covered()
 	{
 		Launch();
 		Wait(2);
@@ -60,10 +60,10 @@ public class JobTests : Game
 		Heard();
 		Click("Play");
 		Assert.Contains(Heard(), l => l.StartsWith("sound: click"));
-		Wait(0.4f);
+		Wait(1.96f);
 		Assert.Equal("Main", Application.loadedLevelName);
-		Assert.InRange(GUI.color.a, 0.2f, 0.25f);
-		Wait(0.1f);
+		Assert.InRange(GUI.color.a, 0.99f, 1);
+		Wait(Time.deltaTime);
 		Assert.Equal("Level", Application.loadedLevelName);
 	}
 
@@ -178,7 +178,7 @@ public class JobTests : Game
 		Heard();
 		Click("Restart");
 		Assert.Contains(Heard(), l => l.StartsWith("sound: click"));
-		Wait(0.5f);
+		Wait(2);
 		Assert.Equal("Level", Application.loadedLevelName);
 		Assert.NotSame(old, Rocket);
 		Assert.Equal("Tap", Get<Text>("Score").text);
@@ -195,7 +195,7 @@ public class JobTests : Game
 		Heard();
 		Click("Menu");
 		Assert.Contains(Heard(), l => l.StartsWith("sound: click"));
-		Wait(0.5f);
+		Wait(2);
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.Same(effects, Engine.Objects.Select(o => o.GetComponent<SoundScript>()).Single(s => s != null));
 		Assert.Same(music, Engine.Objects.Select(o => o.GetComponent<MusicSingleton>()).Single(s => s != null));

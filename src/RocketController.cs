@@ -318,13 +318,10 @@ public class RocketController : MonoBehaviour
 		// relaunched with the tap force.
 		if ((transform.position.y > top) && (transform.parent == null)) 
 		{
-			float variable1 = 360 - transform.eulerAngles.z;
-			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, variable1);
-			float variable2 = transform.eulerAngles.z + 180;
-			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, variable2);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 360 - transform.eulerAngles.z);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z + 180);
 			rigidbody2D.velocity = Vector3.zero;
-			float variable3 = top - .1f;
-			transform.position = new Vector3(transform.position.x, variable3, transform.position.z);
+			transform.position = new Vector3(transform.position.x, top - .1f, transform.position.z);
 			// The int 1000*(score+1) scales the vector before dividing by 15, so nothing is
 			// truncated: score 2 gives 200, score 0 about 66.7.
 			rigidbody2D.AddForce(transform.up * (1000 * (score + 1)) / 15);
@@ -335,13 +332,10 @@ public class RocketController : MonoBehaviour
 		// Same bounce off the bottom bound, placing the rocket 0.1 above it.
 		if ((transform.position.y < bottom) && (transform.parent == null)) 
 		{
-			float variable1 = 360 - transform.eulerAngles.z;
-			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, variable1);
-			float variable2 = transform.eulerAngles.z + 180;
-			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, variable2);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 360 - transform.eulerAngles.z);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z + 180);
 			rigidbody2D.velocity = Vector3.zero;
-			float variable3 = bottom + .1f;
-			transform.position = new Vector3(transform.position.x, variable3, transform.position.z);
+			transform.position = new Vector3(transform.position.x, bottom + .1f, transform.position.z);
 			rigidbody2D.AddForce(transform.up * (1000 * (score + 1)) / 15);
 			SoundScript.clipNum = 4;
 			SoundScript.play = true;

@@ -386,10 +386,10 @@ public class RocketController : MonoBehaviour
 	public virtual IEnumerator Small()
 	{
 		yield return new WaitForSeconds(.1f);
-		CircleCollider2D collider2 = FirstPlanet.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D;
-		collider2.radius = 1.25f;
-		CircleCollider2D collider3 = SecondPlanet.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D;
-		collider3.radius = 1.25f;
+		CircleCollider2D firstCollider = FirstPlanet.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D;
+		firstCollider.radius = 1.25f;
+		CircleCollider2D secondCollider = SecondPlanet.GetComponent(typeof(CircleCollider2D)) as CircleCollider2D;
+		secondCollider.radius = 1.25f;
 	}
 
 	//Function that activates when the colliders touch
